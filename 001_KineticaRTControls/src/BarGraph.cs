@@ -706,7 +706,7 @@ namespace KineticaRT.Controls
 				if (n > 0)
 				{
 					int dividers = 0;
-					i = (int)(paperRect.Width / 64.0) + 1;
+					i = (int)(paperRect.Width / (double)n) + 1;
 					if (i < 1) i = 1;
 					if (dividerEvery > 0)
 						dividers = (n - (n-1)%dividerEvery) / dividerEvery;
@@ -915,7 +915,7 @@ namespace KineticaRT.Controls
 				}
 				else if (barPositioning != null && barPositioning.Length > 0)
 				{
-					if (propertyChanged || newValue || (canUpdateNow && newNumber))
+					if (propertyChanged || newValue || crosshairsMoved || (canUpdateNow && newNumber))
 					{
 						double[] dArray;
 						Brush barBrush, labelBrush = null, numberBrush = null;

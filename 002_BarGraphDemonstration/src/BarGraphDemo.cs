@@ -711,9 +711,8 @@ namespace BarGraphDemonstration
 						cmdShowStdBarGraphInfo.Text = "Information >>";
 				}
 
-				// The browser's Tag is set to an empty string by the designer, so ToString here
-				// does not meet a null Tag unless something else clears it.
-				if (browseStdBarGraphInfo.Tag.ToString() == "Visible")
+				// cmdShowProperties_Click marks the open properties panel with this Tag.
+				if (groupBarGraphProperties.Tag.ToString() == "Visible")
 					cmdShowProperties.Text = "Properties <<";
 				else
 					cmdShowStdBarGraphInfo.Text = label;
