@@ -28,5 +28,16 @@ namespace KineticaRT.Demonstrations
 			StartPosition = FormStartPosition.Manual;
 			TopMost = true;
 		}
+
+		/// <summary>
+		/// Paints the title once the splash is placed, before the message loop goes idle: the main
+		/// form is built when it does, and nothing paints while it is.
+		/// </summary>
+		protected override void OnLocationChanged(EventArgs e)
+		{
+			base.OnLocationChanged(e);
+			if (IsHandleCreated)
+				BeginInvoke(new MethodInvoker(Controls[0].Refresh));
+		}
 	}
 }
