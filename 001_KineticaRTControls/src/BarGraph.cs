@@ -300,6 +300,8 @@ namespace KineticaRT.Controls
 		public void ResetLeftScale() 
 		{
 			leftScale = new Scale(1);
+			leftScale.PropertyChanged += new PropertyChangedEventHandler(OnChildPropertyChanged);
+			leftScale.ObjectSearch += new KineticaRT.ObjectSearchEventHandler(OnObjectSearch);
 		}
 		
 		/// <summary>
@@ -319,6 +321,8 @@ namespace KineticaRT.Controls
 		public void ResetRightScale() 
 		{
 			rightScale = new Scale(0, ScaleMarkPositions.Below, ScaleMarkPositions.Below);
+			rightScale.PropertyChanged += new PropertyChangedEventHandler(OnChildPropertyChanged);
+			rightScale.ObjectSearch += new KineticaRT.ObjectSearchEventHandler(OnObjectSearch);
 		}
 		
 		/// <summary>
@@ -912,6 +916,7 @@ namespace KineticaRT.Controls
 
 					g.DrawString("-||-", Font, b, r, f);
 					b.Dispose();
+					f.Dispose();
 				}
 				else if (barPositioning != null && barPositioning.Length > 0)
 				{
@@ -1034,6 +1039,7 @@ namespace KineticaRT.Controls
 						barBrush.Dispose();
 						if (labelBrush != null) labelBrush.Dispose();
 						if (numberBrush != null) numberBrush.Dispose();
+						sf.Dispose();
 					}
 				}
 
@@ -1192,7 +1198,10 @@ namespace KineticaRT.Controls
 			crosshairsVisible = !crosshairsVisible;
 			MoveCrosshairs(PointToClient(Control.MousePosition).Y);
 			if (!crosshairsVisible)
+			{
 				crosshairsMoved = true;
+				AddToQueue(true);
+			}
 		}
 		
 		protected override void OnDragEnter (DragEventArgs e)
