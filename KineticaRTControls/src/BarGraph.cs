@@ -867,7 +867,7 @@ namespace KineticaRT.Controls
 				nextInsert += actualBarWidth + d;
 			}
 
-			allVisible = (n>=w) ? true : false;
+			allVisible = (n>=w);
 		}
 
 		private void DrawScales(Graphics g)
@@ -1014,7 +1014,7 @@ namespace KineticaRT.Controls
 							{
 								try
 								{
-									str = ((IFormattable)dArray[n]).ToString(fmt, nfi);
+									str = dArray[n].ToString(fmt, nfi);
 								}
 								catch(FormatException)
 								{
